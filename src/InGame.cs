@@ -125,6 +125,8 @@ public class InGame : MonoBehaviour {
 
 	public void PickUps_btn_ColliderOnOff()
 	{
+		// The pickups button takes touches only while the saved total is above 0.
+		pickupsBtn.GetComponent<BoxCollider>().enabled = Singleton<RefController>.Instance.pickUpsController_ref.GetPickUps() > 0;
 	}
 
 	private void PopUpShowDelay()
