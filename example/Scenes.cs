@@ -42,6 +42,15 @@ public static class Scenes
         return label;
     }
 
+    // A popup or screen: hidden, with its script and its text.
+    static GameObject Popup<T>(string name, GameObject parent, string text) where T : Component
+    {
+        var popup = Make(name, parent, active: false);
+        popup.Add<T>();
+        Label(name + "Text", popup, text);
+        return popup;
+    }
+
     static T Add<T>(this GameObject o) where T : Component { return o.AddComponent<T>(); }
 
     static void Plugins()
@@ -89,15 +98,9 @@ public static class Scenes
         root.Add<Fire>();
         ui.timelbl = Label("Timer", root);
         ui.targetlbl = Label("Target", root);
-        ui.levelClearPopUp = Make("LevelClear", root, active: false);
-        ui.levelClearPopUp.Add<LevelCompleteUi>();
-        Label("ClearText", ui.levelClearPopUp, "Level clear");
-        ui.gameOverPopUp = Make("GameOver", root, active: false);
-        ui.gameOverPopUp.Add<GameOverUIController>();
-        Label("FailedText", ui.gameOverPopUp, "Level failed");
-        ui.pauseMenu = Make("PauseMenu", root, active: false);
-        ui.pauseMenu.Add<BaseUI>();
-        Label("PausedText", ui.pauseMenu, "Paused");
+        ui.levelClearPopUp = Popup<LevelCompleteUi>("LevelClear", root, "Level clear");
+        ui.gameOverPopUp = Popup<GameOverUIController>("GameOver", root, "Level failed");
+        ui.pauseMenu = Popup<BaseUI>("PauseMenu", root, "Paused");
         ui.pickupsBtn = Make("PickupsButton", root);
         ui.pickupsBtn.Add<BoxCollider>();
         var fireButton = Make("FireButton", root);
@@ -163,12 +166,8 @@ public static class Scenes
         ui.rescuedLabel = Label("Rescued", ui.controls, "0");
         ui.rescuedBar = Make("RescueBar", ui.controls).Add<UISlider>();
         ui.tutorials = new[] { Label("Tutorial1", uiObject, "Aim the hose", false).gameObject, Label("Tutorial2", uiObject, "Put the fire out", false).gameObject };
-        ui.levelComplete = Make("LevelComplete", uiObject, active: false);
-        ui.levelComplete.Add<LevelCompleteUi>();
-        Label("CompleteText", ui.levelComplete, "Level complete");
-        ui.gameOver = Make("GameOverScreen", uiObject, active: false);
-        ui.gameOver.Add<GameOverUIController>();
-        Label("GameOverText", ui.gameOver, "Game over");
+        ui.levelComplete = Popup<LevelCompleteUi>("LevelComplete", uiObject, "Level complete");
+        ui.gameOver = Popup<GameOverUIController>("GameOverScreen", uiObject, "Game over");
 
         var heli = Make("Helicopter").At(0, 30, 0);
         var heliController = heli.Add<HeliController>();

@@ -58,9 +58,9 @@ public class RaceTests : SceneTest
         Assert.Equal("86", Text("Timer"));
         // Driving with the slowed enemy keeps it in reach, so only the timer can end the level.
         Do("drive 15", "wait 85");
-        Assert.False(Shown("FailedText"));
+        Assert.False(Shown("GameOverText"));
         Do("wait 1.5");
-        Assert.True(Shown("FailedText"));
+        Assert.True(Shown("GameOverText"));
         Assert.Equal(0, Time.timeScale);
         Assert.False(Find<CarControllerV2>("Bike").enabled);
         Assert.Equal(1, Printed("LevelStatus/Failed/"));
@@ -119,9 +119,9 @@ public class RaceTests : SceneTest
         Do(Enemy + "OnTriggerExit Hand", "wait 3.1", Enemy + "OnTriggerExit Hand", "wait 1.9");
         Assert.Equal("0", Text("Target"));
         Assert.Null(GameObject.FindGameObjectWithTag("Enemy"));
-        Assert.False(Shown("ClearText"));
+        Assert.False(Shown("LevelClearText"));
         Do("wait 0.2");
-        Assert.True(Shown("ClearText"));
+        Assert.True(Shown("LevelClearText"));
         Assert.Equal(0, Time.timeScale);
         Assert.Equal(1, Printed("LevelStatus/Clear/"));
     }
@@ -191,9 +191,9 @@ public class RaceTests : SceneTest
         // Standing still, the bike falls more than 200 and then more than 400 behind the enemy.
         Do("wait 8");
         Assert.True(Shown("HurryUp"));
-        Assert.False(Shown("FailedText"));
+        Assert.False(Shown("GameOverText"));
         Do("wait 10");
-        Assert.True(Shown("FailedText"));
+        Assert.True(Shown("GameOverText"));
     }
 
     [Fact]
@@ -237,14 +237,14 @@ public class RaceTests : SceneTest
         StartRace();
         var ui = Find<InGame>("UI Root");
         Do("send \"UI Root\" PausedBtnClicked", "wait 1");
-        Assert.True(Shown("PausedText"));
+        Assert.True(Shown("PauseMenuText"));
         Assert.Equal(0, Time.timeScale);
         Assert.Equal("56", Text("Timer"));
         Assert.False(ui.btnsColl[0].enabled || ui.btnsColl[1].enabled);
         Assert.Equal(1, Printed("StartApp interstitial"));
 
         Do("send \"UI Root\" ResumeBtn", "wait 1");
-        Assert.False(Shown("PausedText"));
+        Assert.False(Shown("PauseMenuText"));
         Assert.Equal("55", Text("Timer"));
         Assert.True(ui.btnsColl[0].enabled && ui.btnsColl[1].enabled);
     }

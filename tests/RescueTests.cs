@@ -62,10 +62,10 @@ public class RescueTests : SceneTest
         Do("water 750");
         Assert.False(meta.particles[2].enableEmission);
         Do("water 300", "water 10");
-        Assert.True(Shown("CompleteText"));
+        Assert.True(Shown("LevelCompleteText"));
         Assert.False(Shown("Controls"));
         Do("wait 60");
-        Assert.False(Shown("GameOverText"));
+        Assert.False(Shown("GameOverScreenText"));
         Assert.Equal(1, Printed("LevelStatus/Completed/"));
         Assert.Equal(0, Printed("LevelStatus/Failed/"));
     }
@@ -76,9 +76,9 @@ public class RescueTests : SceneTest
         SkipTutorials();
         Scenes.Load("Rescue");
         Do("wait 64.9");
-        Assert.False(Shown("GameOverText"));
+        Assert.False(Shown("GameOverScreenText"));
         Do("wait 0.2", "wait 5");
-        Assert.True(Shown("GameOverText"));
+        Assert.True(Shown("GameOverScreenText"));
         Assert.Equal(1, Printed("LevelStatus/Failed/"));
     }
 
@@ -121,9 +121,9 @@ public class RescueTests : SceneTest
 
         Do("send Helicopter OnCollisionEnter Ground", "wait 4.2");
         Assert.Equal(1, Printed("Helicopter plays blast"));
-        Assert.False(Shown("GameOverText"));
+        Assert.False(Shown("GameOverScreenText"));
         Do("wait 0.2");
-        Assert.True(Shown("GameOverText"));
+        Assert.True(Shown("GameOverScreenText"));
         Do("wait 10");
         Assert.Equal(1, Printed("LevelStatus/Failed/"));
     }
@@ -134,9 +134,9 @@ public class RescueTests : SceneTest
         SkipTutorials();
         Scenes.Load("Rescue");
         Do("wait 5.1", "send Helicopter AddForce", "wait 9.9");
-        Assert.False(Shown("GameOverText"));
+        Assert.False(Shown("GameOverScreenText"));
         Do("wait 0.2");
-        Assert.True(Shown("GameOverText"));
+        Assert.True(Shown("GameOverScreenText"));
         Do("send Helicopter OnCollisionEnter Ground", "wait 5");
         Assert.Equal(1, Printed("LevelStatus/Failed/"));
     }

@@ -34,7 +34,7 @@ public class ScreenTests : SceneTest
         Application.LoadLevel("GamePlay");
         Do("wait 0.1", "send \"UI Root\" PausedBtnClicked", "send PauseMenu Resume");
         Assert.Equal(1, Time.timeScale);
-        Assert.False(Shown("PausedText"));
+        Assert.False(Shown("PauseMenuText"));
 
         Do("send \"UI Root\" PausedBtnClicked", "send PauseMenu Home");
         Assert.Equal("MainMenu", Application.levelAsked);
