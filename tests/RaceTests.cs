@@ -199,17 +199,21 @@ public class RaceTests : SceneTest
     [Fact]
     public void PickupsShowOrHideAtRandomEveryTenSeconds()
     {
-        Scenes.Load("GamePlay");
-        var group = Find<Pickups>("Pickups").total_Pickups[0];
-        Do("wait 0.1");
+        // The level fails at 60 s, so a run gives five checks; runs repeat until both outcomes are seen.
         var seen = new System.Collections.Generic.HashSet<bool>();
-        for (int i = 0; i < 30; i++)
+        for (int run = 0; run < 10 && seen.Count < 2; run++)
         {
-            bool shown = group.activeSelf;
-            Do("wait 9.8");
-            Assert.Equal(shown, group.activeSelf);
-            Do("wait 0.2");
-            seen.Add(group.activeSelf);
+            Scenes.Load("GamePlay");
+            var group = Find<Pickups>("Pickups").total_Pickups[0];
+            Do("wait 0.1");
+            for (int i = 0; i < 5; i++)
+            {
+                bool shown = group.activeSelf;
+                Do("wait 9.8");
+                Assert.Equal(shown, group.activeSelf);
+                Do("wait 0.2");
+                seen.Add(group.activeSelf);
+            }
         }
         Assert.Equal(2, seen.Count);
     }
