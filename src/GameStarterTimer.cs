@@ -90,10 +90,16 @@ public class GameStarterTimer : MonoBehaviour {
 				this.gameObject.GetComponent<UILabel>().text = "Go";
 				timer_start = false;
 				enemymanager.InitializeEnemyCar();
-				// Deactivating the object stops Update, so the enemy is initialized only once.
-				this.gameObject.SetActive(false);
+				// Clearing timer_start initializes the enemy only once; the label hides a second later so
+				// "Go" is seen.
+				Invoke("HideLabel", 1);
 			}
 		}
+	}
+
+	private void HideLabel()
+	{
+		this.gameObject.SetActive(false);
 	}
 
 	private void SetControlsValues()

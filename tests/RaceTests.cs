@@ -27,6 +27,7 @@ public class RaceTests : SceneTest
             Assert.Equal(count, Text("Countdown"));
             Do("wait 1");
         }
+        Do("wait 1");
         Assert.False(Shown("Countdown") || Shown("BikeControls"));
         Assert.Equal(1, PlayerPrefs.GetInt("BikeControls"));
         Assert.True(new[] { "FireButton", "RocketButton", "Timer", "Target", "TrafficCar" }.All(Shown));
