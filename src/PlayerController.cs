@@ -116,10 +116,14 @@ public class PlayerController : MonoBehaviour
 	private void DirectionCheck()
 	{
 		// The enemy is looked up lazily. Once the cached car is destroyed the reference reads null
-		// and the next "Enemy" is found.
+		// and the next "Enemy" is found; with none left the check is skipped.
 		if(enemyPosition == null)
 		{
 			SaveEnemyPosition();
+		}
+		if(enemyPosition == null)
+		{
+			return;
 		}
 
 		dist = gameObject.transform.position - enemyPosition.transform.position;
