@@ -207,7 +207,7 @@ public class SceneController : MonoBehaviour
 				str = "0" + minute/60 + ":0" + minute%60;
 			}
 		} else {
-			str = " 00 : " + minute;
+			str = " 00:" + minute;
 			if(minute < 10)
 				str = " 00:0" + minute;
 		}

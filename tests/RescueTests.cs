@@ -22,7 +22,7 @@ public class RescueTests : SceneTest
         Assert.Equal(1, Printed("Camera fade"));
         Assert.Equal("01:00", Text("Time"));
         Do("wait 1");
-        Assert.Equal(" 00 : 59", Text("Time"));
+        Assert.Equal(" 00:59", Text("Time"));
         Do("wait 1");
         Assert.True(Shown("Tutorial1"));
         Assert.Equal(0, Time.timeScale);
