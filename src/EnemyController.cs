@@ -88,7 +88,10 @@ public class EnemyController : MonoBehaviour {
 		{
 			print("Enemy Hits ");
 			Update_EnemyHealth(rocketDamageVal);
-			audio.Play();
+			if(Constants.isSoundOn())
+			{
+				audio.Play();
+			}
 			HitOnce = false;
 			Invoke("SpeedIncrease",3);
 		}

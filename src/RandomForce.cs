@@ -70,7 +70,8 @@ public class RandomForce : MonoBehaviour {
     // Only the first ground hit after the crash counts, because addForce is cleared.
     if (addForce && collision.gameObject.tag == "Ground")
     {
-      audio.PlayOneShot(blast, 0.4f);
+      if (Constants.isSoundOn())
+        audio.PlayOneShot(blast, 0.4f);
       Invoke("GameOver", 4.3f);
       addForce = false;
     }
