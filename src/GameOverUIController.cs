@@ -10,7 +10,7 @@ public class GameOverUIController : BaseUI {
       GoogleAnalyticsV3 googleAnalytics = FindObjectOfType<GoogleAnalyticsV3>();
       if (googleAnalytics != null)
       {
-        googleAnalytics.LogScreen("Stage Completed ");
+        googleAnalytics.LogScreen("Game Over");
       }
     }
 
