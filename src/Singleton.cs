@@ -12,21 +12,21 @@ public class Singleton<T> : MonoBehaviour where T : class
     public Singleton()
     {
         // Runs in the constructor, so any newly created T replaces the stored instance.
-        Singleton<T>._instance = this as T;
+        _instance = this as T;
     }
     public static T Instance
     {
         get
         {
-            if (Singleton<T>._instance == null)
-                Singleton<T>._instance = SingletonManager.gameObject.AddComponent(typeof(T)) as T;
+            if (_instance == null)
+                _instance = SingletonManager.gameObject.AddComponent(typeof(T)) as T;
             
-            return Singleton<T>._instance;
+            return _instance;
         }
     }
     public static void Instantiate()
     {
-        Singleton<T>._instance = Singleton<T>.Instance;
+        _instance = Instance;
     }
     public void ExecuteAfterCoroutine(IEnumerator coroutine, Action action)
     {
