@@ -165,7 +165,7 @@ public class EnemyController : MonoBehaviour {
 
 	void Fire_Initialize()
 	{
-		fireobj = Instantiate(fire_prefab as GameObject, this.gameObject.transform.position ,Quaternion.identity) as GameObject;
+		fireobj = Instantiate(fire_prefab, this.gameObject.transform.position ,Quaternion.identity) as GameObject;
 		this.gameObject.GetComponent<BoxCollider>().enabled = true;
 
 		Invoke("DestroyCar",4 );
