@@ -56,19 +56,13 @@ public class Pickups : MonoBehaviour {
 	/// </summary>
 	public void SetPickUps(int pickUpsInc){
 
-		int id = GetPickUps ();
-
-		int sum = id + pickUpsInc;
-
-		PlayerPrefs.SetInt ("TotalNumberOfPickUps", sum);
+		PlayerPrefs.SetInt ("TotalNumberOfPickUps", GetPickUps () + pickUpsInc);
 	}
 
 	public int GetPickUps(){
 
 		// Reads 0 when nothing has been saved yet.
-		int value = PlayerPrefs.GetInt ("TotalNumberOfPickUps", 0);
-
-		return value;
+		return PlayerPrefs.GetInt ("TotalNumberOfPickUps", 0);
 
 	}
 }
