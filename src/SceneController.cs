@@ -198,18 +198,18 @@ public class SceneController : MonoBehaviour
 	}
 	
 	string getTimeString(float t){
-		// Despite the name this holds whole seconds; 125 becomes "02:05", 7 becomes " 00:07".
-		int minute = Mathf.FloorToInt(t);
+		// Whole seconds: 125 becomes "02:05", 7 becomes " 00:07".
+		int seconds = Mathf.FloorToInt(t);
 		string str = string.Empty;
-		if(minute/60 > 0){
-			str = "0" + minute/60 + ":" + minute%60;
-			if(minute%60 < 10){
-				str = "0" + minute/60 + ":0" + minute%60;
+		if(seconds/60 > 0){
+			str = "0" + seconds/60 + ":" + seconds%60;
+			if(seconds%60 < 10){
+				str = "0" + seconds/60 + ":0" + seconds%60;
 			}
 		} else {
-			str = " 00:" + minute;
-			if(minute < 10)
-				str = " 00:0" + minute;
+			str = " 00:" + seconds;
+			if(seconds < 10)
+				str = " 00:0" + seconds;
 		}
 		
 		return str;
