@@ -197,7 +197,7 @@ public class InGame : MonoBehaviour {
 		if(PlayerBike.GetComponent<Animator>().GetBool("canDrive"))	
 		{
 			HandColl.enabled = true;
-			BikePlayerAnimPay("canFightHand");
+			BikePlayerAnimPlay("canFightHand");
 		}
 	}
 
@@ -206,11 +206,11 @@ public class InGame : MonoBehaviour {
 		if(PlayerBike.GetComponent<Animator>().GetBool("canDrive"))	
 		{
 			LegColl.enabled = true;
-			BikePlayerAnimPay("canFightLeg");
+			BikePlayerAnimPlay("canFightLeg");
 		}
 	}
 
-	private void BikePlayerAnimPay(string val)
+	private void BikePlayerAnimPlay(string val)
 	{
 		PlayerBike.GetComponent<Animator>().SetBool(val,true);
 		// Both attack colliders go off 1 scaled second after any attack, whichever one was used.
