@@ -131,9 +131,9 @@ public static class Scenes
         var path = Make("PathGenerator", tag: "PathGenerator").Add<PathGenerator>();
         path.sizeOfEachTile = -50;
         path.tiles = new GameObject[4];
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < path.tiles.Length; i++)
         {
-            path.tiles[i] = Make("Tile" + (i + 1), tag: "Tiles").At(0, Road - 1, -50 * i);
+            path.tiles[i] = Make("Tile" + (i + 1), tag: "Tiles").At(0, Road - 1, path.sizeOfEachTile * i);
             path.tiles[i].Add<TileIndex>().thisTileIndex = i + 1;
             path.tiles[i].Add<BoxCollider>().isTrigger = true;
         }
@@ -192,7 +192,7 @@ public static class Scenes
         scene.firstCam = Make("Main Camera");
         scene.firstCam.Add<Camera>();
         scene.levelMetas = new LevelMetaGamePlay[2];
-        for (int n = 1; n <= 2; n++)
+        for (int n = 1; n <= scene.levelMetas.Length; n++)
         {
             var level = Make("Level" + n, active: false);
             var meta = scene.levelMetas[n - 1] = level.Add<LevelMetaGamePlay>();
@@ -208,7 +208,7 @@ public static class Scenes
     {
         var menu = Make("LevelSelect").Add<LevelUIController>();
         menu.levels = new LevelClick[4];
-        for (int n = 1; n <= 4; n++)
+        for (int n = 1; n <= menu.levels.Length; n++)
         {
             var button = Make("Level" + n, menu.gameObject);
             menu.levels[n - 1] = button.Add<LevelClick>();
